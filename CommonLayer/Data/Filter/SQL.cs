@@ -1,0 +1,6 @@
+namespace jalneLin.Filing.CommonLayer.Data.Filter.SQL
+{
+    public class Schema : BaseFilter
+    {
+    }
+}
