@@ -17,18 +17,6 @@ namespace Filing.Tests
             standIn.UseNewDatabase();
         }
 
-        /// <summary>
-        /// The stored record carries neither the caller's CreatedOn nor LastSavedOn, which Save
-        /// sets on the caller's value afterwards; everything else must come back as saved.
-        /// </summary>
-        internal static void AssertStored(Model.Model saved, Model.Model got)
-        {
-            Assert.Equal(saved.Soid, got.Soid);
-            got.CreatedOn = saved.CreatedOn;
-            got.LastSavedOn = saved.LastSavedOn;
-            Assert.Equivalent(saved, got, strict: true);
-        }
-
         [Fact]
         public void UserDB_saves_gets_and_searches()
         {
@@ -48,7 +36,7 @@ namespace Filing.Tests
             var id = db.SaveUser(user);
             db.SaveUser(new Model.Admin.User { UserName = "alan" });
 
-            AssertStored(user, db.GetUser(id));
+            Records.AssertStored(user, db.GetUser(id));
             Assert.Equal(id, Assert.Single(db.Search(new Filter.Admin.User { UserName = "ADA" })).Data.Soid);
         }
 
@@ -61,7 +49,7 @@ namespace Filing.Tests
             var id = db.SaveLoginHistory(login);
             db.SaveLoginHistory(new Model.Admin.LoginHistory { UserSoid = "u1", LastPing = ping.AddSeconds(1) });
 
-            AssertStored(login, db.GetLoginHistory(id));
+            Records.AssertStored(login, db.GetLoginHistory(id));
             Assert.Equal(id, Assert.Single(db.Search(new Filter.Admin.LoginHistory { LastPing = ping })).Data.Soid);
         }
 

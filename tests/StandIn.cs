@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using jalneLin.Filing.CommonLayer.Data.Model;
 using MongoStandIn;
 using Xunit;
 
@@ -30,6 +31,21 @@ namespace Filing.Tests
         public void Dispose()
         {
             _server.Stop();
+        }
+    }
+
+    public static class Records
+    {
+        /// <summary>
+        /// The stored record carries neither the caller's CreatedOn nor LastSavedOn, which Save
+        /// sets on the caller's value afterwards; everything else must come back as saved.
+        /// </summary>
+        public static void AssertStored(Model saved, Model got)
+        {
+            Assert.Equal(saved.Soid, got.Soid);
+            got.CreatedOn = saved.CreatedOn;
+            got.LastSavedOn = saved.LastSavedOn;
+            Assert.Equivalent(saved, got, strict: true);
         }
     }
 

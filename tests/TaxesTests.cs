@@ -24,7 +24,7 @@ namespace Filing.Tests
             var id = db.SaveCheck(check);
             db.SaveCheck(new Model.Check { Recipient = "Alan Turing", Amount = 120.25f, Status = "Sent" });
 
-            AdminTests.AssertStored(check, db.GetCheck(id));
+            Records.AssertStored(check, db.GetCheck(id));
             Assert.Equal(id, Assert.Single(db.Search(new Filter.Check { Recipient = "lovelace" })).Data.Soid);
         }
 
@@ -58,7 +58,7 @@ namespace Filing.Tests
             var id = db.SaveIndividual(individual);
             db.SaveIndividual(new Model.Individual { Preparer = "Hopper", Status = "Filed" });
 
-            AdminTests.AssertStored(individual, db.GetIndividual(id));
+            Records.AssertStored(individual, db.GetIndividual(id));
             Assert.Equal(id, Assert.Single(db.Search(new Filter.Individual { Preparer = "grace" })).Data.Soid);
         }
 
@@ -70,7 +70,7 @@ namespace Filing.Tests
             var id = db.SaveListData(listData);
             db.SaveListData(new Model.ListData { ListName = "States", Sequence = 4, Value = "NY", Label = "New York" });
 
-            AdminTests.AssertStored(listData, db.GetListData(id));
+            Records.AssertStored(listData, db.GetListData(id));
             Assert.Equal(id, Assert.Single(db.Search(new Filter.ListData { Label = "cali" })).Data.Soid);
         }
 
@@ -82,7 +82,7 @@ namespace Filing.Tests
             var id = db.SavePayment(payment);
             db.SavePayment(new Model.Payment { Taxpayer = "Ada", Amount = 100f });
 
-            AdminTests.AssertStored(payment, db.GetPayment(id));
+            Records.AssertStored(payment, db.GetPayment(id));
             Assert.Equal(id, Assert.Single(db.Search(new Filter.Payment { Amount = 99.99f })).Data.Soid);
         }
 
@@ -94,7 +94,7 @@ namespace Filing.Tests
             var id = db.SavePreparer(preparer);
             db.SavePreparer(new Model.Preparer { Name = "Grace Kelly", IndivudalReturns = 11 });
 
-            AdminTests.AssertStored(preparer, db.GetPreparer(id));
+            Records.AssertStored(preparer, db.GetPreparer(id));
             Assert.Equal(id, Assert.Single(db.Search(new Filter.Preparer { IndivudalReturns = 12 })).Data.Soid);
         }
 
@@ -106,7 +106,7 @@ namespace Filing.Tests
             var id = db.SaveReport(report);
             db.SaveReport(new Model.Report { Name = "Yearly", RunOn = "2026-04-01" });
 
-            AdminTests.AssertStored(report, db.GetReport(id));
+            Records.AssertStored(report, db.GetReport(id));
             Assert.Equal(id, Assert.Single(db.Search(new Filter.Report { Name = "quarter" })).Data.Soid);
         }
 
@@ -118,7 +118,7 @@ namespace Filing.Tests
             var id = db.SaveSecureMessage(message);
             db.SaveSecureMessage(new Model.SecureMessage { From = "grace", Subject = "Invoice" });
 
-            AdminTests.AssertStored(message, db.GetSecureMessage(id));
+            Records.AssertStored(message, db.GetSecureMessage(id));
             Assert.Equal(id, Assert.Single(db.Search(new Filter.SecureMessage { Subject = "RETURN" })).Data.Soid);
         }
 
@@ -136,7 +136,7 @@ namespace Filing.Tests
             var id = db.SaveTaxForm(form);
             db.SaveTaxForm(new Model.TaxForm { State = "CA", FormID = "1040-X" });
 
-            AdminTests.AssertStored(form, db.GetTaxForm(id));
+            Records.AssertStored(form, db.GetTaxForm(id));
             Assert.Equal(id, Assert.Single(db.Search(new Filter.TaxForm { MaxForms = 3 })).Data.Soid);
         }
     }
