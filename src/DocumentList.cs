@@ -18,7 +18,9 @@ namespace jalneLin.Filing.DataLayer.MongoDB
         public DocumentList(T document)
         {
             var url = new MongoUrl(Environment.GetEnvironmentVariable("FILING_MONGODB") ?? "mongodb://localhost:27017/Filing");
-            var client = Clients.GetOrAdd(url.ToString(), _ => new MongoClient(url));
+            // One client serves every database on the same server and options.
+            var server = new MongoUrlBuilder(url.ToString()) { DatabaseName = null }.ToMongoUrl();
+            var client = Clients.GetOrAdd(server.ToString(), _ => new MongoClient(server));
             _Collection = client.GetDatabase(url.DatabaseName).GetCollection<T>(document.GetType().Name);
         }
 
