@@ -69,6 +69,7 @@ namespace Filing.Tests
             db.SaveSchema(new Model.SQL.Schema());
 
             var got = db.GetSchema(id);
+            Assert.Equal(schema.CreatedOn, got.CreatedOn, TimeSpan.FromMilliseconds(1));
             Assert.Equal(new[] { "Clients", "Returns" }, got.TableList.Select(t => t.Name));
             Assert.Equal(new[] { "Id", "Name" }, got.TableList[1].FieldList.Select(f => f.ColumnName));
             var field = got.TableList[1].FieldList[1];

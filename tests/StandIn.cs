@@ -37,12 +37,13 @@ namespace Filing.Tests
     public static class Records
     {
         /// <summary>
-        /// The stored record carries neither the caller's CreatedOn nor LastSavedOn, which Save
-        /// sets on the caller's value afterwards; everything else must come back as saved.
+        /// Everything must come back as saved: CreatedOn to the millisecond that MongoDB keeps, and
+        /// LastSavedOn not at all, as ToModel does not read it back.
         /// </summary>
         public static void AssertStored(Model saved, Model got)
         {
             Assert.Equal(saved.Soid, got.Soid);
+            Assert.Equal(saved.CreatedOn, got.CreatedOn, TimeSpan.FromMilliseconds(1));
             got.CreatedOn = saved.CreatedOn;
             got.LastSavedOn = saved.LastSavedOn;
             Assert.Equivalent(saved, got, strict: true);

@@ -122,12 +122,12 @@ namespace jalneLin.Filing.DataLayer.MongoDB.Admin
 		/// </summary>
 		public string SaveLoginHistory(CommonLayer.Data.Model.Admin.LoginHistory value)
 		{
+			if (value.CreatedOn == DateTime.MinValue) value.CreatedOn = DateTime.UtcNow;
+			value.LastSavedOn = DateTime.UtcNow;
 			var _LoginHistory = new Model.LoginHistory(value);
 			var o = new jalneLin.Filing.DataLayer.MongoDB.Admin.LoginHistoryDB();
 			value.Soid = _LoginHistory.Id.ToString();
 			o.Save(_LoginHistory, value.Soid);
-			if (value.CreatedOn == DateTime.MinValue) value.CreatedOn = DateTime.UtcNow;
-			value.LastSavedOn = DateTime.UtcNow;
 			return _LoginHistory.Id.ToString();
 		}
 	} // End LoginHistoryDB

@@ -167,12 +167,12 @@ namespace jalneLin.Filing.DataLayer.MongoDB.Admin
 		/// </summary>
 		public string SaveUser(CommonLayer.Data.Model.Admin.User value)
 		{
+			if (value.CreatedOn == DateTime.MinValue) value.CreatedOn = DateTime.UtcNow;
+			value.LastSavedOn = DateTime.UtcNow;
 			var _User = new Model.User(value);
 			var o = new jalneLin.Filing.DataLayer.MongoDB.Admin.UserDB();
 			value.Soid = _User.Id.ToString();
 			o.Save(_User, value.Soid);
-			if (value.CreatedOn == DateTime.MinValue) value.CreatedOn = DateTime.UtcNow;
-			value.LastSavedOn = DateTime.UtcNow;
 			return _User.Id.ToString();
 		}
 	} // End UserDB

@@ -78,6 +78,10 @@ namespace jalneLin.Filing.DataLayer.MongoDB.SQL
         // Save Data
         public string SaveSchema(CommonLayer.Data.Model.SQL.Schema value)
         {
+            // Override if not set
+            if (value.CreatedOn == DateTime.MinValue)
+                value.CreatedOn = DateTime.UtcNow;
+            value.LastSavedOn = DateTime.UtcNow;
             // The Soid comes from the converted model, so a blank Soid on input takes the new
             // object's generated Id and is written back to the caller's value.
             var model = new Schema(value);
@@ -85,11 +89,6 @@ namespace jalneLin.Filing.DataLayer.MongoDB.SQL
             
             value.Soid = model.Id.ToString();
             DB.Save(model, value.Soid);
-
-            // Override if not set
-            if (value.CreatedOn == DateTime.MinValue)
-                value.CreatedOn = DateTime.UtcNow;
-            value.LastSavedOn = DateTime.UtcNow;
 
             return model.Id.ToString();
         }

@@ -94,18 +94,19 @@ namespace jalneLin.Filing.DataLayer.MongoDB.Taxes
 
         public string SaveCheck(CommonLayer.Data.Model.Taxes.Check value)
         {
-            var check = new Model.Check(value);
-            var col = new CheckDB();
-            // The id comes from the new Model.Check and is written back to value before saving.
-            value.Soid = check.Id.ToString();
-            col.Save(check, value.Soid);
             // MinValue marks a creation time never set, so an existing one is kept.
             if (value.CreatedOn == DateTime.MinValue)
             {
                 value.CreatedOn = DateTime.UtcNow;
             }
-            // Both timestamps are set on the caller's value after Save returns.
+            // Both timestamps are set on the caller's value before it is converted, so they are
+            // stored too.
             value.LastSavedOn = DateTime.UtcNow;
+            var check = new Model.Check(value);
+            var col = new CheckDB();
+            // The id comes from the new Model.Check and is written back to value before saving.
+            value.Soid = check.Id.ToString();
+            col.Save(check, value.Soid);
             return check.Id.ToString();
         }
     }

@@ -95,19 +95,20 @@ namespace jalneLin.Filing.DataLayer.MongoDB.Taxes
 
         public string SaveIndividual(CommonLayer.Data.Model.Taxes.Individual value)
         {
+            // MinValue marks a creation time never set; an existing one is kept.
+            if (value.CreatedOn == DateTime.MinValue)
+            {
+                value.CreatedOn = DateTime.UtcNow;
+            }
+            // Both timestamps are set on the caller's value before it is converted, so they are
+            // stored too.
+            value.LastSavedOn = DateTime.UtcNow;
             var individual = new Model.Individual(value);
             var col = new IndividualDB();
             // The id comes from the new Model.Individual and is written back to value before
             // saving.
             value.Soid = individual.Id.ToString();
             col.Save(individual, value.Soid);
-            // MinValue marks a creation time never set; an existing one is kept.
-            if (value.CreatedOn == DateTime.MinValue)
-            {
-                value.CreatedOn = DateTime.UtcNow;
-            }
-            // Both timestamps are set on the caller's value after Save returns.
-            value.LastSavedOn = DateTime.UtcNow;
             return individual.Id.ToString();
         }
     }

@@ -107,15 +107,15 @@ namespace jalneLin.Filing.DataLayer.MongoDB.Taxes
         /// </summary>
         public string SaveListData(ModelTaxes.ListData value)
         {
-            var doc = new Model.ListData(value);
-            var db = new ListDataDB();
-            value.Soid = doc.Id.ToString();
-            db.Save(doc, value.Soid);
             if (value.CreatedOn == DateTime.MinValue)
             {
                 value.CreatedOn = DateTime.UtcNow;
             }
             value.LastSavedOn = DateTime.UtcNow;
+            var doc = new Model.ListData(value);
+            var db = new ListDataDB();
+            value.Soid = doc.Id.ToString();
+            db.Save(doc, value.Soid);
             return doc.Id.ToString();
         }
     }

@@ -97,15 +97,15 @@ namespace jalneLin.Filing.DataLayer.MongoDB.Taxes
         /// </summary>
         public string SavePayment(ModelTaxes.Payment value)
         {
-            var doc = new Model.Payment(value);
-            var db = new PaymentDB();
-            value.Soid = doc.Id.ToString();
-            db.Save(doc, value.Soid);
             if (value.CreatedOn == DateTime.MinValue)
             {
                 value.CreatedOn = DateTime.UtcNow;
             }
             value.LastSavedOn = DateTime.UtcNow;
+            var doc = new Model.Payment(value);
+            var db = new PaymentDB();
+            value.Soid = doc.Id.ToString();
+            db.Save(doc, value.Soid);
             return doc.Id.ToString();
         }
     }

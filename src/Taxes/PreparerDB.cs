@@ -99,15 +99,15 @@ namespace jalneLin.Filing.DataLayer.MongoDB.Taxes
         /// </summary>
         public string SavePreparer(ModelTaxes.Preparer value)
         {
-            var doc = new Model.Preparer(value);
-            var db = new PreparerDB();
-            value.Soid = doc.Id.ToString();
-            db.Save(doc, value.Soid);
             if (value.CreatedOn == DateTime.MinValue)
             {
                 value.CreatedOn = DateTime.UtcNow;
             }
             value.LastSavedOn = DateTime.UtcNow;
+            var doc = new Model.Preparer(value);
+            var db = new PreparerDB();
+            value.Soid = doc.Id.ToString();
+            db.Save(doc, value.Soid);
             return doc.Id.ToString();
         }
     }

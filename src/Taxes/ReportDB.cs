@@ -85,15 +85,15 @@ namespace jalneLin.Filing.DataLayer.MongoDB.Taxes
         /// </summary>
         public string SaveReport(ModelTaxes.Report value)
         {
-            var doc = new Model.Report(value);
-            var db = new ReportDB();
-            value.Soid = doc.Id.ToString();
-            db.Save(doc, value.Soid);
             if (value.CreatedOn == DateTime.MinValue)
             {
                 value.CreatedOn = DateTime.UtcNow;
             }
             value.LastSavedOn = DateTime.UtcNow;
+            var doc = new Model.Report(value);
+            var db = new ReportDB();
+            value.Soid = doc.Id.ToString();
+            db.Save(doc, value.Soid);
             return doc.Id.ToString();
         }
     }

@@ -109,16 +109,16 @@ namespace jalneLin.Filing.DataLayer.MongoDB.Taxes
         /// </summary>
         public string SaveSecureMessage(SecureMessageModel value)
         {
+            // CreatedOn is filled only when it is still unset, so saving again keeps the first
+            // creation time. Both timestamps are set before the document is built, so they are
+            // stored as well as set on the caller's model.
+            if (value.CreatedOn == DateTime.MinValue)
+                value.CreatedOn = DateTime.UtcNow;
+            value.LastSavedOn = DateTime.UtcNow;
             var obj = new SecureMessage(value);
             var secureMessageDb = new SecureMessageDB();
             value.Soid = obj.Id.ToString();
             secureMessageDb.Save(obj, value.Soid);
-            // CreatedOn is filled only when it is still unset, so saving again keeps the first
-            // creation time. Both timestamps are set after Save, so they change only the caller's
-            // model, not the stored document.
-            if (value.CreatedOn == DateTime.MinValue)
-                value.CreatedOn = DateTime.UtcNow;
-            value.LastSavedOn = DateTime.UtcNow;
             return obj.Id.ToString();
         }
 

@@ -156,18 +156,18 @@ namespace jalneLin.Filing.DataLayer.MongoDB.Taxes
 
         /// <summary>
         /// The caller's model gets its Soid from the new document before saving. CreatedOn is set
-        /// only when it is unset, and LastSavedOn on every save. Both are set after Save, so they
-        /// reach the caller's model but not the stored document.
+        /// only when it is unset, and LastSavedOn on every save. Both are set before the document
+        /// is built, so they reach the stored document as well as the caller's model.
         /// </summary>
         public string SaveTaxForm(TaxFormModel value)
         {
+            if (value.CreatedOn == DateTime.MinValue)
+                value.CreatedOn = DateTime.UtcNow;
+            value.LastSavedOn = DateTime.UtcNow;
             var obj = new TaxForm(value);
             var taxFormDb = new TaxFormDB();
             value.Soid = obj.Id.ToString();
             taxFormDb.Save(obj, value.Soid);
-            if (value.CreatedOn == DateTime.MinValue)
-                value.CreatedOn = DateTime.UtcNow;
-            value.LastSavedOn = DateTime.UtcNow;
             return obj.Id.ToString();
         }
 
