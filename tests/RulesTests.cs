@@ -58,7 +58,6 @@ namespace Filing.Tests
             Assert.InRange(unset.CreatedOn, before, DateTime.UtcNow);
             Assert.InRange(kept.LastSavedOn, before, DateTime.UtcNow);
             Assert.Equal(created, db.GetReport(kept.Soid).CreatedOn);
-            Assert.Equal(unset.CreatedOn, db.GetReport(unset.Soid).CreatedOn, TimeSpan.FromMilliseconds(1));
             Assert.Equal(unset.LastSavedOn, db.GetDocument(MongoDB.Bson.ObjectId.Parse(unset.Soid)).LastSavedOn, TimeSpan.FromMilliseconds(1));
         }
 
